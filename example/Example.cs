@@ -1,0 +1,153 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The example host: does the Unity player's part for the game's scripts. It builds the one scene
+/// in code, runs the frames, and turns typed lines, from standard input or the file named, into
+/// the player's input.
+/// </summary>
+public static class Example {
+	// Counted from the next scene built.
+	static int screenWidth = 1080;
+	static int screenHeight = 1920;
+	static bool audienceFills;
+	static bool admobFills;
+
+	public static void Main(string[] args) {
+		PlayerLoop.BuildScene = Build;
+		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		for (string line; (line = input.ReadLine()) != null; )
+			Command(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+	}
+
+	static T Add<T>(string name) where T : Component, new() {
+		return (GameObject.Find(name) ?? new GameObject(name)).AddComponent<T>();
+	}
+
+	static WebLauncher Launcher<T>(string name) where T : Component, new() {
+		Add<T>(name);
+		return Add<WebLauncher>(name);
+	}
+
+	/// <summary>
+	/// The same scene whatever build index is loaded; these are the inspector's values.
+	/// </summary>
+	static void Build(int index) {
+		Screen.width = screenWidth;
+		Screen.height = screenHeight;
+		AudienceNetwork.AdSettings.fill = audienceFills;
+		admob.Admob.fill = admobFills;
+		Add<Camera>("Camera");
+		Add<CameraAndroidFix>("Camera");
+		Banner banner = Add<Banner>("Banner");
+		banner.dontDestroyOnReset = true;
+		banner.useFacebookEventLogger = true;
+		Add<Rigidbody2D>("Bottle");
+		Add<SpriteRenderer>("Bottle");
+		ThrowBottleScript bottle = Add<ThrowBottleScript>("Bottle");
+		bottle.distMultiplier = 100;
+		bottle.maxDist = 3;
+		bottle.maxCumulativeDraggingTime = 60;
+		bottle.bannerGO = banner;
+		new GameObject("Floor").tag = "Floor";
+		bottle.scoreText = Add<Text>("Score");
+		bottle.maxScoreText = Add<Text>("MaxScore");
+		Add<SpriteRenderer>("Selector");
+		CurrentBottleSelector selector = Add<CurrentBottleSelector>("Selector");
+		selector.spriteWater = new Sprite { name = "water" };
+		selector.spriteMonster = new Sprite { name = "monster" };
+		selector.spriteCola = new Sprite { name = "cola" };
+		selector.spriteBeer = new Sprite { name = "beer" };
+		Add<SelectBottle>("Next");
+		Add<SelectBottleBackwards>("Back");
+		Add<SelectBottleFromCurrent>("Play");
+		Add<LoadScene>("Start").sceneNumber = 2;
+		Add<ResetGameOnClick>("Reset");
+		Add<Share>("Share").mensaje = "My best throw!";
+		LoadCrossadSystem crossad = Add<LoadCrossadSystem>("Crossad");
+		crossad.packageName = "com.example.game";
+		crossad.sceneNumber = 1;
+		crossad.icon1 = Launcher<SpriteRenderer>("Icon1").GetComponent<SpriteRenderer>();
+		crossad.icon2 = Launcher<SpriteRenderer>("Icon2").GetComponent<SpriteRenderer>();
+		crossad.icon3 = Launcher<SpriteRenderer>("Icon3").GetComponent<SpriteRenderer>();
+		crossad.eIcon1 = Launcher<Image>("ExitIcon1").GetComponent<Image>();
+		crossad.eIcon2 = Launcher<Image>("ExitIcon2").GetComponent<Image>();
+		crossad.eIcon3 = Launcher<Image>("ExitIcon3").GetComponent<Image>();
+		crossad.exitDialogWithIcons = new GameObject("ExitDialog");
+		crossad.exitDialogWithoutIcons = new GameObject("ExitDialogNoIcons");
+		crossad.startButton = GameObject.Find("Start");
+	}
+
+	static void Command(string[] words) {
+		if (words.Length == 0 || words[0].StartsWith("#"))
+			return;
+		switch (words[0]) {
+		case "screen":
+			screenWidth = int.Parse(words[1]);
+			screenHeight = int.Parse(words[2]);
+			return;
+		case "ads":
+			if (words[1] == "audience")
+				audienceFills = words[2] == "fill";
+			else
+				admobFills = words[2] == "fill";
+			return;
+		}
+		// The first scene is built with the first frame.
+		if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex < 0)
+			PlayerLoop.Frame();
+		GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+		if (target == null && new[] { "press", "release", "tap", "button", "show" }.Contains(words[0])) {
+			Console.WriteLine("No object " + string.Join(" ", words.Skip(1)));
+			return;
+		}
+		switch (words[0]) {
+		case "press":
+			target.SendMessage("OnMouseDown");
+			break;
+		case "release":
+			target.SendMessage("OnMouseUp");
+			break;
+		case "tap":
+			target.SendMessage("OnMouseDown");
+			target.SendMessage("OnMouseUp");
+			break;
+		case "button":
+			Component receiver = target.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetMethod(words[2]) != null);
+			receiver.GetType().GetMethod(words[2]).Invoke(receiver, null);
+			break;
+		case "move":
+			Input.mousePosition += new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0);
+			break;
+		case "land":
+			GameObject bottle = GameObject.Find("Bottle");
+			bottle.transform.up = words[1] == "upright" ? Vector3.up : new Vector3(1, 0, 0);
+			bottle.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = GameObject.Find("Floor") });
+			PlayerLoop.Frame();
+			break;
+		case "key":
+			KeyCode key = Enum.Parse<KeyCode>(words[1]);
+			Input.keyDown = key;
+			PlayerLoop.Frame();
+			Input.keyUp = key;
+			break;
+		case "frames":
+			for (int i = 1; i < int.Parse(words[1]); i++)
+				PlayerLoop.Frame();
+			break;
+		case "show":
+			Console.WriteLine(target.name + (target.activeSelf ? " active" : " inactive"));
+			foreach (Component component in target.GetComponents<Component>())
+				foreach (var field in component.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+					Console.WriteLine("  " + component.GetType().Name + "." + field.Name + " = " + field.GetValue(component));
+			return;
+		default:
+			Console.WriteLine("Unknown command " + words[0]);
+			return;
+		}
+		PlayerLoop.Frame();
+	}
+}
