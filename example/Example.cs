@@ -120,7 +120,7 @@ public static class Example {
 			receiver.GetType().GetMethod(words[2]).Invoke(receiver, null);
 			break;
 		case "move":
-			Input.mousePosition += new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0);
+			Input.mousePosition = new Vector3(Input.mousePosition.x + float.Parse(words[1]), Input.mousePosition.y + float.Parse(words[2]), 0);
 			break;
 		case "land":
 			GameObject bottle = GameObject.Find("Bottle");

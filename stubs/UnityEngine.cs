@@ -27,47 +27,45 @@ namespace UnityEngine
 		/// One frame: Start for new components, then FixedUpdate and Update; a scene load takes
 		/// effect at its end. The first frame builds scene 0.
 		/// </summary>
-		public static void Frame()
-		{
+		public static void Frame() {
 			if (activeScene < 0)
 				Load(0);
-			foreach (var component in Active())
-				if (!component.started)
-				{
-					component.started = true;
-					component.Message("Start");
-				}
-			foreach (var component in Active())
+			foreach (Component component in Active().Where(c => !c.started)) {
+				component.started = true;
+				component.Message("Start");
+			}
+			foreach (Component component in Active())
 				component.Message("FixedUpdate");
-			foreach (var component in Active())
+			foreach (Component component in Active())
 				component.Message("Update");
 			Input.keyDown = Input.keyUp = null;
-			if (pendingScene is int index)
-			{
+			if (pendingScene is int index) {
 				pendingScene = null;
-				foreach (var component in scene.SelectMany(o => o.components).ToArray())
+				foreach (Component component in Components())
 					component.Message("OnDestroy");
 				Load(index);
 			}
 		}
 
-		static List<Component> Active()
-		{
-			return scene.Where(o => o.activeSelf).SelectMany(o => o.components).ToList();
+		static Component[] Components() {
+			return scene.SelectMany(o => o.components).ToArray();
 		}
 
-		static void Load(int index)
-		{
+		static Component[] Active() {
+			return scene.Where(o => o.activeSelf).SelectMany(o => o.components).ToArray();
+		}
+
+		static void Load(int index) {
 			Console.WriteLine("Scene " + index + " loaded");
 			scene.Clear();
 			activeScene = index;
 			BuildScene(index);
 			// The inspector leaves an unset public string empty, not null.
-			foreach (var component in scene.SelectMany(o => o.components))
-				foreach (var field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			foreach (Component component in Components())
+				foreach (FieldInfo field in component.GetType().GetFields())
 					if (field.FieldType == typeof(string) && field.GetValue(component) == null)
 						field.SetValue(component, "");
-			foreach (var component in scene.SelectMany(o => o.components).ToArray())
+			foreach (Component component in Components())
 				component.Message("Awake");
 		}
 	}
@@ -80,51 +78,43 @@ namespace UnityEngine
 		public Transform transform = new Transform();
 		internal List<Component> components = new List<Component>();
 
-		public GameObject(string name)
-		{
+		public GameObject(string name) {
 			this.name = name;
 			PlayerLoop.scene.Add(this);
 		}
 
-		public static GameObject Find(string name)
-		{
+		public static GameObject Find(string name) {
 			return PlayerLoop.scene.FirstOrDefault(o => o.name == name);
 		}
 
-		public void SetActive(bool value)
-		{
+		public void SetActive(bool value) {
 			activeSelf = value;
 		}
 
-		public T AddComponent<T>() where T : Component, new()
-		{
-			var component = new T { gameObject = this };
+		public T AddComponent<T>() where T : Component, new() {
+			T component = new T { gameObject = this };
 			components.Add(component);
 			return component;
 		}
 
-		public T GetComponent<T>()
-		{
+		public T GetComponent<T>() {
 			return components.OfType<T>().FirstOrDefault();
 		}
 
-		public T[] GetComponents<T>()
-		{
+		public T[] GetComponents<T>() {
 			return components.OfType<T>().ToArray();
 		}
 
 		/// <summary>
 		/// Calls the named method, public or private, of every component, as the engine does.
 		/// </summary>
-		public void SendMessage(string methodName, object value = null)
-		{
+		public void SendMessage(string methodName, object value = null) {
 			if (activeSelf)
-				foreach (var component in components)
+				foreach (Component component in components)
 					component.Message(methodName, value);
 		}
 
-		public override string ToString()
-		{
+		public override string ToString() {
 			return name;
 		}
 	}
@@ -134,47 +124,34 @@ namespace UnityEngine
 		public GameObject gameObject;
 		internal bool started;
 
-		public Transform transform
-		{
-			get { return gameObject.transform; }
-		}
+		public Transform transform { get { return gameObject.transform; } }
 
-		public T GetComponent<T>()
-		{
+		public T GetComponent<T>() {
 			return gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
+		public Component GetComponent(Type type) {
 			return gameObject.components.FirstOrDefault(type.IsInstanceOfType);
 		}
 
-		internal void Message(string methodName, object value = null)
-		{
-			var method = GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+		internal void Message(string methodName, object value = null) {
+			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 			if (method != null)
 				method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
 		}
 
-		public override string ToString()
-		{
+		public override string ToString() {
 			return gameObject.name + " (" + GetType().Name + ")";
 		}
 	}
 
-	public class Behaviour : Component
-	{
-	}
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		/// <summary>
 		/// Runs the coroutine at once to its end: nothing it yields is left to wait for here.
 		/// </summary>
-		public void StartCoroutine(IEnumerator routine)
-		{
-			while (routine.MoveNext())
-			{
+		public void StartCoroutine(IEnumerator routine) {
+			while (routine.MoveNext()) {
 			}
 		}
 	}
@@ -185,25 +162,19 @@ namespace UnityEngine
 		public Vector3 up = Vector3.up;
 	}
 
-	public class Camera : Behaviour
+	public class Camera : Component
 	{
 		public Rect rect = new Rect(0, 0, 1, 1);
 
-		public static Camera main
-		{
-			get { return PlayerLoop.scene.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); }
-		}
+		public static Camera main { get { return PlayerLoop.scene.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); } }
 
-		/// <summary>
-		/// Screen units are world units here.
-		/// </summary>
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
+		// Screen units are world units here.
+		public Vector3 ScreenToWorldPoint(Vector3 position) {
 			return position;
 		}
 	}
 
-	public class Canvas : Behaviour
+	public class Canvas : Component
 	{
 	}
 
@@ -212,22 +183,17 @@ namespace UnityEngine
 		public Sprite sprite;
 	}
 
+	public enum ForceMode2D { Force }
+
 	public class Rigidbody2D : Component
 	{
-		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-		{
+		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) {
 			Console.WriteLine(gameObject.name + ": force " + force);
 		}
 
-		public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
-		{
+		public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force) {
 			Console.WriteLine(gameObject.name + ": torque " + torque);
 		}
-	}
-
-	public enum ForceMode2D
-	{
-		Force
 	}
 
 	public class Collision2D
@@ -240,21 +206,16 @@ namespace UnityEngine
 		public string name;
 		public Texture2D texture;
 
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-		{
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) {
 			return new Sprite { texture = texture };
 		}
 
-		public override string ToString()
-		{
+		public override string ToString() {
 			return name ?? texture.width + "x" + texture.height;
 		}
 	}
 
-	public enum TextureFormat
-	{
-		RGB24
-	}
+	public enum TextureFormat { RGB24 }
 
 	/// <summary>
 	/// A texture of a size only: with no renderer, its pixels stay blank.
@@ -264,26 +225,21 @@ namespace UnityEngine
 		public int width;
 		public int height;
 
-		public Texture2D(int width, int height)
-		{
+		public Texture2D(int width, int height) {
 			this.width = width;
 			this.height = height;
 		}
 
-		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height)
-		{
+		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) {
 		}
 
-		public void ReadPixels(Rect source, int destX, int destY)
-		{
+		public void ReadPixels(Rect source, int destX, int destY) {
 		}
 
-		public void Apply()
-		{
+		public void Apply() {
 		}
 
-		public byte[] EncodeToPNG()
-		{
+		public byte[] EncodeToPNG() {
 			return PngBuilder.Create(width, height, false).Save();
 		}
 	}
@@ -296,30 +252,22 @@ namespace UnityEngine
 		byte[] bytes = new byte[0];
 		public string text = "";
 
-		public WWW(string url)
-		{
-			try
-			{
-				using (var client = new HttpClient())
+		public WWW(string url) {
+			try {
+				using (HttpClient client = new HttpClient())
 					bytes = client.GetByteArrayAsync(url).Result;
 				text = System.Text.Encoding.UTF8.GetString(bytes);
-			}
-			catch (Exception e)
-			{
+			} catch (Exception e) {
 				Debug.Log("WWW " + url + " failed: " + e.GetBaseException().Message);
 			}
 		}
 
-		public void LoadImageIntoTexture(Texture2D texture)
-		{
-			try
-			{
-				var png = Png.Open(bytes, (PngOpenerSettings)null);
+		public void LoadImageIntoTexture(Texture2D texture) {
+			try {
+				Png png = Png.Open(bytes, (PngOpenerSettings)null);
 				texture.width = png.Width;
 				texture.height = png.Height;
-			}
-			catch (Exception e)
-			{
+			} catch (Exception e) {
 				Debug.Log("WWW: no image: " + e.Message);
 			}
 		}
@@ -331,124 +279,93 @@ namespace UnityEngine
 
 	public struct Rect
 	{
-		public float x;
-		public float y;
-		public float width;
-		public float height;
+		public float x, y, width, height;
 
-		public Rect(float x, float y, float width, float height)
-		{
+		public Rect(float x, float y, float width, float height) {
 			this.x = x;
 			this.y = y;
 			this.width = width;
 			this.height = height;
 		}
 
-		public override string ToString()
-		{
+		public override string ToString() {
 			return "(x:" + x + ", y:" + y + ", width:" + width + ", height:" + height + ")";
 		}
 	}
 
 	public struct Vector2
 	{
-		public float x;
-		public float y;
+		public float x, y;
 
-		public Vector2(float x, float y)
-		{
+		public Vector2(float x, float y) {
 			this.x = x;
 			this.y = y;
 		}
 
-		public static implicit operator Vector2(Vector3 v)
-		{
+		public static implicit operator Vector2(Vector3 v) {
 			return new Vector2(v.x, v.y);
 		}
 
-		public override string ToString()
-		{
+		public override string ToString() {
 			return "(" + x + ", " + y + ")";
 		}
 	}
 
 	public struct Vector3
 	{
-		public float x;
-		public float y;
-		public float z;
+		public float x, y, z;
 
-		public Vector3(float x, float y, float z)
-		{
+		public Vector3(float x, float y, float z) {
 			this.x = x;
 			this.y = y;
 			this.z = z;
 		}
 
-		public static Vector3 up
-		{
-			get { return new Vector3(0, 1, 0); }
-		}
+		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 
-		public static Vector3 operator *(Vector3 v, float d)
-		{
+		public static Vector3 operator *(Vector3 v, float d) {
 			return new Vector3(v.x * d, v.y * d, v.z * d);
 		}
 
-		public static Vector3 operator +(Vector3 a, Vector3 b)
-		{
-			return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-		}
-
-		public static bool operator ==(Vector3 a, Vector3 b)
-		{
+		public static bool operator ==(Vector3 a, Vector3 b) {
 			return a.x == b.x && a.y == b.y && a.z == b.z;
 		}
 
-		public static bool operator !=(Vector3 a, Vector3 b)
-		{
+		public static bool operator !=(Vector3 a, Vector3 b) {
 			return !(a == b);
 		}
 
-		public override bool Equals(object other)
-		{
+		public override bool Equals(object other) {
 			return other is Vector3 v && this == v;
 		}
 
-		public override int GetHashCode()
-		{
+		public override int GetHashCode() {
 			return (x, y, z).GetHashCode();
 		}
 
-		public static float Dot(Vector3 a, Vector3 b)
-		{
+		public static float Dot(Vector3 a, Vector3 b) {
 			return a.x * b.x + a.y * b.y + a.z * b.z;
 		}
 	}
 
 	public static class Mathf
 	{
-		public static float Abs(float f)
-		{
+		public static float Abs(float f) {
 			return Math.Abs(f);
 		}
 	}
 
 	public static class Debug
 	{
-		public static void Log(object message)
-		{
+		public static void Log(object message) {
 			Console.WriteLine(message);
 		}
 	}
 
-	public enum KeyCode
-	{
-		Escape
-	}
+	public enum KeyCode { Escape }
 
 	/// <summary>
-	/// The host sets the pointer and the key that goes down or up in this frame.
+	/// The host sets the pointer, and the key that goes down or up in this frame.
 	/// </summary>
 	public static class Input
 	{
@@ -456,13 +373,11 @@ namespace UnityEngine
 		public static KeyCode? keyDown;
 		public static KeyCode? keyUp;
 
-		public static bool GetKeyDown(KeyCode key)
-		{
+		public static bool GetKeyDown(KeyCode key) {
 			return keyDown == key;
 		}
 
-		public static bool GetKeyUp(KeyCode key)
-		{
+		public static bool GetKeyUp(KeyCode key) {
 			return keyUp == key;
 		}
 	}
@@ -478,115 +393,85 @@ namespace UnityEngine
 		public static float timeScale = 1;
 	}
 
-	public enum RuntimePlatform
-	{
-		Android
-	}
+	public enum RuntimePlatform { Android }
 
 	public static class Application
 	{
-		public static RuntimePlatform platform
-		{
-			get { return RuntimePlatform.Android; }
-		}
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static bool isEditor { get { return false; } }
+		public static string persistentDataPath { get { return Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "persistent")).FullName; } }
 
-		public static bool isEditor
-		{
-			get { return false; }
-		}
-
-		public static string persistentDataPath
-		{
-			get { return Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "persistent")).FullName; }
-		}
-
-		public static void OpenURL(string url)
-		{
+		public static void OpenURL(string url) {
 			Console.WriteLine("Application: open URL " + url);
 		}
 
-		public static void Quit()
-		{
+		public static void Quit() {
 			Console.WriteLine("Application: quit");
 		}
 	}
 
-	/// <summary>
-	/// Kept in memory for the run.
-	/// </summary>
+	// Kept in memory for the run.
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, int> ints = new Dictionary<string, int>();
 
-		public static int GetInt(string key)
-		{
+		public static int GetInt(string key) {
 			return ints.GetValueOrDefault(key);
 		}
 
-		public static void SetInt(string key, int value)
-		{
+		public static void SetInt(string key, int value) {
 			ints[key] = value;
 		}
 	}
 
 	/// <summary>
-	/// There is no Java here: each call is logged and answered with the default value (a new
-	/// object where an object is asked for).
+	/// There is no Java here: each call is logged and answered with the default value, or a new
+	/// object where an object is asked for.
 	/// </summary>
 	public class AndroidJavaObject
 	{
 		protected string className;
 
-		protected AndroidJavaObject()
-		{
+		protected AndroidJavaObject() {
 		}
 
-		public AndroidJavaObject(string className, params object[] args)
-		{
+		public AndroidJavaObject(string className, params object[] args) {
 			this.className = className;
 			Console.WriteLine("Android: new " + className + "(" + string.Join(", ", args) + ")");
 		}
 
-		public void Call(string methodName, params object[] args)
-		{
+		public void Call(string methodName, params object[] args) {
 			Console.WriteLine("Android: " + className + "." + methodName + "(" + string.Join(", ", args.Select(a => a ?? "null")) + ")");
 		}
 
-		public T Call<T>(string methodName, params object[] args)
-		{
+		public T Call<T>(string methodName, params object[] args) {
 			Call(methodName, args);
 			return Answer<T>(methodName);
 		}
 
-		public T CallStatic<T>(string methodName, params object[] args)
-		{
-			Call(methodName, args);
-			return Answer<T>(methodName);
+		public T CallStatic<T>(string methodName, params object[] args) {
+			return Call<T>(methodName, args);
 		}
 
-		public T GetStatic<T>(string fieldName)
-		{
+		public T GetStatic<T>(string fieldName) {
 			Console.WriteLine("Android: " + className + "." + fieldName);
 			return Answer<T>(fieldName);
 		}
 
-		T Answer<T>(string memberName)
-		{
+		T Answer<T>(string memberName) {
 			if (typeof(T) != typeof(AndroidJavaObject))
 				return default(T);
 			return (T)(object)new AndroidJavaObject { className = className + "." + memberName };
 		}
 
-		public override string ToString()
-		{
+		public override string ToString() {
 			return className;
 		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className)
-		{
+		public AndroidJavaClass(string className) {
 			this.className = className;
 		}
 	}
@@ -594,12 +479,12 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-	public class Image : Behaviour
+	public class Image : Component
 	{
 		public Sprite sprite;
 	}
 
-	public class Text : Behaviour
+	public class Text : Component
 	{
 		public string text;
 	}
@@ -614,16 +499,12 @@ namespace UnityEngine.SceneManagement
 
 	public static class SceneManager
 	{
-		/// <summary>
-		/// Takes effect at the end of the frame.
-		/// </summary>
-		public static void LoadScene(int sceneBuildIndex)
-		{
+		// Takes effect at the end of the frame.
+		public static void LoadScene(int sceneBuildIndex) {
 			PlayerLoop.pendingScene = sceneBuildIndex;
 		}
 
-		public static Scene GetActiveScene()
-		{
+		public static Scene GetActiveScene() {
 			return new Scene { buildIndex = PlayerLoop.activeScene };
 		}
 	}
