@@ -104,20 +104,23 @@ public static class Example {
 			Console.WriteLine("No object " + string.Join(" ", words.Skip(1)));
 			return;
 		}
+		Action events = null;
 		switch (words[0]) {
 		case "press":
-			target.SendMessage("OnMouseDown");
+			events = () => target.SendMessage("OnMouseDown");
 			break;
 		case "release":
-			target.SendMessage("OnMouseUp");
+			events = () => target.SendMessage("OnMouseUp");
 			break;
 		case "tap":
-			target.SendMessage("OnMouseDown");
-			target.SendMessage("OnMouseUp");
+			events = () => {
+				target.SendMessage("OnMouseDown");
+				target.SendMessage("OnMouseUp");
+			};
 			break;
 		case "button":
 			Component receiver = target.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetMethod(words[2]) != null);
-			receiver.GetType().GetMethod(words[2]).Invoke(receiver, null);
+			events = () => receiver.GetType().GetMethod(words[2]).Invoke(receiver, null);
 			break;
 		case "move":
 			Input.mousePosition = new Vector3(Input.mousePosition.x + float.Parse(words[1]), Input.mousePosition.y + float.Parse(words[2]), 0);
@@ -148,6 +151,6 @@ public static class Example {
 			Console.WriteLine("Unknown command " + words[0]);
 			return;
 		}
-		PlayerLoop.Frame();
+		PlayerLoop.Frame(events);
 	}
 }

@@ -60,9 +60,7 @@ public class Share : MonoBehaviour
 			
 			intentObject.Call<AndroidJavaObject>("putExtra",intentClass.GetStatic<string>("EXTRA_TEXT"), "" + mensaje );
 			intentObject.Call<AndroidJavaObject>("putExtra",intentClass.GetStatic<string>("EXTRA_SUBJECT"), mensaje);
-			// This second setType replaces the earlier text/plain, so the intent is typed
-			// image/jpeg although the file is PNG.
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			
 			AndroidJavaClass unity = new 
 			            AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -24,10 +24,10 @@ namespace UnityEngine
 		internal static int? pendingScene;
 
 		/// <summary>
-		/// One frame: Start for new components, then FixedUpdate and Update; a scene load takes
-		/// effect at its end. The first frame builds scene 0.
+		/// One frame: Start for new components, FixedUpdate, the frame's physics and input events,
+		/// then Update; a scene load takes effect at its end. The first frame builds scene 0.
 		/// </summary>
-		public static void Frame() {
+		public static void Frame(Action events = null) {
 			if (activeScene < 0)
 				Load(0);
 			foreach (Component component in Active().Where(c => !c.started)) {
@@ -36,6 +36,7 @@ namespace UnityEngine
 			}
 			foreach (Component component in Active())
 				component.Message("FixedUpdate");
+			events?.Invoke();
 			foreach (Component component in Active())
 				component.Message("Update");
 			Input.keyDown = Input.keyUp = null;
