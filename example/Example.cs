@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -27,9 +28,10 @@ public static class Example {
 		return (GameObject.Find(name) ?? new GameObject(name)).AddComponent<T>();
 	}
 
-	static WebLauncher Launcher<T>(string name) where T : Component, new() {
-		Add<T>(name);
-		return Add<WebLauncher>(name);
+	// An icon: its image, and the store link that the promotion fills.
+	static T Icon<T>(string name) where T : Component, new() {
+		Add<WebLauncher>(name);
+		return Add<T>(name);
 	}
 
 	/// <summary>
@@ -70,12 +72,12 @@ public static class Example {
 		LoadCrossadSystem crossad = Add<LoadCrossadSystem>("Crossad");
 		crossad.packageName = "com.example.game";
 		crossad.sceneNumber = 1;
-		crossad.icon1 = Launcher<SpriteRenderer>("Icon1").GetComponent<SpriteRenderer>();
-		crossad.icon2 = Launcher<SpriteRenderer>("Icon2").GetComponent<SpriteRenderer>();
-		crossad.icon3 = Launcher<SpriteRenderer>("Icon3").GetComponent<SpriteRenderer>();
-		crossad.eIcon1 = Launcher<Image>("ExitIcon1").GetComponent<Image>();
-		crossad.eIcon2 = Launcher<Image>("ExitIcon2").GetComponent<Image>();
-		crossad.eIcon3 = Launcher<Image>("ExitIcon3").GetComponent<Image>();
+		crossad.icon1 = Icon<SpriteRenderer>("Icon1");
+		crossad.icon2 = Icon<SpriteRenderer>("Icon2");
+		crossad.icon3 = Icon<SpriteRenderer>("Icon3");
+		crossad.eIcon1 = Icon<Image>("ExitIcon1");
+		crossad.eIcon2 = Icon<Image>("ExitIcon2");
+		crossad.eIcon3 = Icon<Image>("ExitIcon3");
 		crossad.exitDialogWithIcons = new GameObject("ExitDialog");
 		crossad.exitDialogWithoutIcons = new GameObject("ExitDialogNoIcons");
 		crossad.startButton = GameObject.Find("Start");
@@ -144,7 +146,7 @@ public static class Example {
 		case "show":
 			Console.WriteLine(target.name + (target.activeSelf ? " active" : " inactive"));
 			foreach (Component component in target.GetComponents<Component>())
-				foreach (var field in component.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+				foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 					Console.WriteLine("  " + component.GetType().Name + "." + field.Name + " = " + field.GetValue(component));
 			return;
 		default:
