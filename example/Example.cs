@@ -121,8 +121,7 @@ public static class Example {
 			};
 			break;
 		case "button":
-			Component receiver = target.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetMethod(words[2]) != null);
-			events = () => receiver.GetType().GetMethod(words[2]).Invoke(receiver, null);
+			events = () => target.SendMessage(words[2]);
 			break;
 		case "move":
 			Input.mousePosition = new Vector3(Input.mousePosition.x + float.Parse(words[1]), Input.mousePosition.y + float.Parse(words[2]), 0);
