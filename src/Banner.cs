@@ -130,6 +130,7 @@ public class Banner : MonoBehaviour
 			}
 			admob.Admob.Instance().removeBanner("defaultBanner");
 		}
+		admob.Admob.Instance().interstitialEventHandler -= onInterstitialEvent;
 		
 		Debug.Log("AdViewTest was destroyed!");
 	}
@@ -159,7 +160,8 @@ public class Banner : MonoBehaviour
 			Debug.Log("Trying to load admob...");
 			
 			// Only subscribes the AdMob handler after a Facebook failure; the AdMob interstitial
-			// itself is already requested below.
+			// itself is already requested below. Subscribed once, however often Facebook fails.
+			admob.Admob.Instance().interstitialEventHandler -= onInterstitialEvent;
 			admob.Admob.Instance().interstitialEventHandler += onInterstitialEvent;
 			
 			
@@ -184,9 +186,9 @@ public class Banner : MonoBehaviour
 		// Initiate the request to load the ad.
 		interstitialAd.LoadAd();
 		
-		// At this point the load has only been requested, so a pending show goes straight to
-		// ShowInterstitialChain before any ad has loaded.
-		if(showInterstitialOnLoad){
+		// At this point the load has only been requested; a pending show goes ahead now only if
+		// AdMob already has an ad, else the Facebook load shows it.
+		if(showInterstitialOnLoad && admob.Admob.Instance().isInterstitialReady()){
 			showInterstitialOnLoad = false;
 			ShowInterstitialChain();
 		}

@@ -43,6 +43,9 @@ public class LoadCrossadSystem : MonoBehaviour {
 			startButton.SetActive(false);
 			exitDialogWithIcons.SetActive(true);
 
+		} else if (Input.GetKeyUp (KeyCode.Escape)) {
+			startButton.SetActive(false);
+			exitDialogWithoutIcons.SetActive(true);
 		}
 	}
 	
@@ -87,6 +90,9 @@ public class LoadCrossadSystem : MonoBehaviour {
 		WWW www = new WWW (url);
 		
 		yield return www;
+		if (!string.IsNullOrEmpty(www.error)) {
+			yield break;
+		}
 		
 		www.LoadImageIntoTexture (texture);
 		

@@ -78,7 +78,7 @@ public class ThrowBottleScript : MonoBehaviour {
 		if (endedDragging && !forceApplied) {		
 			// Upward force scales with the vertical drag distance, capped at maxDist; e.g. drag 2
 			// with multiplier 100 gives 200.
-			rb.AddForce (Vector3.up * Mathf.Abs (initialDist-deltaDist)*distMultiplier);
+			rb.AddForce (Vector3.up * deltaDist*distMultiplier);
 			rb.AddTorque (20*39, ForceMode2D.Force);
 			endedDragging = false;
 			// forceApplied stops a second launch until the scene is reloaded.
@@ -174,6 +174,7 @@ public class ThrowBottleScript : MonoBehaviour {
 
 		} else if (nThrown%10 == 0) {
 			((Banner)bannerGO.GetComponent(typeof(Banner))).ShowInterstitialChain();
+			SceneManager.LoadScene (SceneManager.GetActiveScene ().buildIndex);
 		}else{
 			SceneManager.LoadScene (SceneManager.GetActiveScene ().buildIndex);
 		}
@@ -182,6 +183,8 @@ public class ThrowBottleScript : MonoBehaviour {
 	
 	
 	void ResetGame(){
+		// The landing counts once, even if more physics steps run before the reload.
+		isHitting = false;
 		CheckThrownAndAct ();
 		
 	}

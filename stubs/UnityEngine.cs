@@ -144,6 +144,12 @@ namespace UnityEngine
 		public override string ToString() {
 			return gameObject.name + " (" + GetType().Name + ")";
 		}
+
+		/// <summary>
+		/// Frees an object's native memory; here there is none to free.
+		/// </summary>
+		public static void Destroy(object obj) {
+		}
 	}
 
 	public class MonoBehaviour : Component
@@ -246,12 +252,13 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// A real HTTP GET, made when it is created; a failed request leaves text empty.
+	/// A real HTTP GET, made when it is created; a failed request leaves text empty and sets error.
 	/// </summary>
 	public class WWW
 	{
 		byte[] bytes = new byte[0];
 		public string text = "";
+		public string error;
 
 		public WWW(string url) {
 			try {
@@ -259,7 +266,8 @@ namespace UnityEngine
 					bytes = client.GetByteArrayAsync(url).Result;
 				text = System.Text.Encoding.UTF8.GetString(bytes);
 			} catch (Exception e) {
-				Debug.Log("WWW " + url + " failed: " + e.GetBaseException().Message);
+				error = e.GetBaseException().Message;
+				Debug.Log("WWW " + url + " failed: " + error);
 			}
 		}
 

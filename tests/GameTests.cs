@@ -62,7 +62,8 @@ public class GameTests
 		Assert.Equal("1", Get<Text>("Score").text);
 		Assert.Equal("1", Get<Text>("MaxScore").text);
 		Assert.Equal(1, PlayerPrefs.GetInt("maxScore"));
-		More(Throw + "land tipped");
+		// The force is the drag's length, wherever the press starts: here at y 2.
+		Assert.Contains("Bottle: force (0, 200)", More(Throw + "land tipped"));
 		Assert.Equal("0", Get<Text>("Score").text);
 		Assert.Equal("1", Get<Text>("MaxScore").text);
 	}
@@ -74,15 +75,14 @@ public class GameTests
 		Assert.Equal("0", Get<Text>("Score").text);
 		// A press held for maxCumulativeDraggingTime frames releases by itself.
 		Assert.Contains("Bottle: force (0, 200)", More("frames 60"));
-		// The 5th throw loads scene 7 once; the 10th shows an interstitial instead of a reload.
+		// The 5th throw loads scene 7 once; the 10th shows an interstitial, then reloads.
 		string throws = string.Concat(Enumerable.Repeat(Throw + "land upright\n", 4));
 		string log = Play(throws + "tap Start\n" + Throw + "land upright");
 		Assert.Equal(1, Count(log.Split("NTHROWN: 5")[1], "Scene 7 loaded"));
 		Assert.Equal(2, PlayerPrefs.GetInt("lastLevel"));
-		log = More(throws + Throw + "land upright");
-		string tenth = log.Split("NTHROWN: 10")[1].Split("NTHROWN: 11")[0];
-		Assert.Contains("Trying to load interstitials...", tenth);
-		Assert.DoesNotContain("Scene", tenth);
+		string tenth = More(throws + Throw + "land upright\nframes 2").Split("NTHROWN: 10")[1];
+		Assert.Contains("Scene 7 loaded", tenth.Split("Trying to load interstitials...")[1]);
+		Assert.DoesNotContain("NTHROWN", tenth);
 		Assert.Contains("Scene 2 loaded", More("key Escape"));
 	}
 
@@ -129,6 +129,8 @@ public class GameTests
 		Assert.DoesNotContain("removed", More("tap Reset"));
 		Get<Banner>("Banner").dontDestroyOnReset = false;
 		Assert.Contains("AdMob: banner defaultBanner removed", More("tap Reset"));
+		// One AdMob handler, however many scenes Audience Network failed in.
+		Assert.Equal(1, Count(More("button Banner ShowInterstitialChain"), "handler onAdmobEvent---onAdClosed"));
 	}
 
 	[Fact]
@@ -160,7 +162,8 @@ public class GameTests
 		Assert.DoesNotContain("Scene 1", Play("key Escape", false));
 		Assert.Null(Get<SpriteRenderer>("Icon1").sprite);
 		Assert.False(GameObject.Find("ExitDialog").activeSelf);
-		Assert.True(GameObject.Find("Start").activeSelf);
+		Assert.True(GameObject.Find("ExitDialogNoIcons").activeSelf);
+		Assert.False(GameObject.Find("Start").activeSelf);
 	}
 
 	[Fact]
