@@ -15,7 +15,7 @@ public class LoadCrossadSystem : MonoBehaviour {
 	public Image eIcon3;
 	
 	public int sceneNumber;
-	private bool splashhinter =false;
+	private bool splashinter =false;
 	private bool splashicons =false;
 	private bool exiticons =false;
 	private string sIcon1;
@@ -115,7 +115,7 @@ public class LoadCrossadSystem : MonoBehaviour {
 		Debug.Log(www.text);
 		getDataWithGenericInfo (www.text);//Get Generic info that is always present
 		getDataWithSpecificInfo (www.text);//Get Specific pormotion for this app
-		if (!GlobalStateData.Instance.interstitialShown && splashhinter) {
+		if (!GlobalStateData.Instance.interstitialShown && splashinter) {
 			SceneManager.LoadScene (sceneNumber);
 			GlobalStateData.Instance.interstitialShown = true;
 		}
@@ -179,7 +179,7 @@ public class LoadCrossadSystem : MonoBehaviour {
 		string[] lines = file.Split ('\n');
 
 		if(lines.Length >=3){ //The file has minimun 3 lines, that is a secure condition
-			//First row is information about splashhint
+			//First row is information about splashinter
 			string[] fp = lines [0].Split('-');
 			if(fp.Length ==3){
 				string firstParam = fp[0];
@@ -197,7 +197,7 @@ public class LoadCrossadSystem : MonoBehaviour {
 				
 
 				if(fP0.Length==2){
-					splashhinter = str2bool(fP0[1]);
+					splashinter = str2bool(fP0[1]);
 				}
 				if(fP1.Length==2){
 					splashicons = str2bool(fP1[1]);
@@ -205,10 +205,10 @@ public class LoadCrossadSystem : MonoBehaviour {
 				if(fP2.Length==2){
 					exiticons = str2bool(fP2[1]);
 				}
-				Debug.Log ("splashinter "+splashhinter+"-splashicon " + splashicons+"-exiticons" +exiticons);
+				Debug.Log ("splashinter "+splashinter+"-splashicon " + splashicons+"-exiticons" +exiticons);
 				
 			}else{
-				splashhinter = false;
+				splashinter = false;
 				splashicons = false;
 				exiticons = false;
 			}
